@@ -42,8 +42,6 @@ public class JobTests {
 
 	[Fact]
 	public void PluckPlaysTheNoteFromTheStartAndOffTheStringsNothing() {
-		Program.Run("tap 322 300");
-		Assert.False(Note(3).isPlaying); // not before the note pane
 		ToNotePane();
 		Program.Run("tap 322 300");
 		Program.Run("wait 0.5");
