@@ -223,8 +223,11 @@ public class Guzheng_Script : MonoBehaviour {
 					int tempId = GetIdFromHit(hit);
 					if(tempId != -1){
 						cameraScript.PlayNote(tempId, true);
-						animations[tempId].Stop();
-						animations[tempId].Play();
+						// Restart the string only when the swipe rule restarted its note
+						if(cameraScript.audios[tempId].time == 0f){
+							animations[tempId].Stop();
+							animations[tempId].Play();
+						}
 					}
 					
 				}

@@ -60,10 +60,11 @@ public class JobTests {
 		Program.Run("wait 0.5");
 		Program.Run("drag 322 300");
 		Assert.True(Note(3).time > 0.5f);
-		Assert.Equal(1 / 60f, guzheng.animations[3].time, 4);
+		Assert.True(guzheng.animations[3].time > 0.5f);
 		Program.Run("wait 0.4");
 		Program.Run("drag 322 300");
 		Assert.Equal(1 / 60f, Note(3).time, 4);
+		Assert.Equal(1 / 60f, guzheng.animations[3].time, 4);
 	}
 
 	[Fact]
