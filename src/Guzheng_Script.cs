@@ -25,11 +25,11 @@ public class Guzheng_Script : MonoBehaviour {
 	public float m_Velocity = 50f;
 	float m_fDir = 1f;
 	
-	Transform iniTarnsform;	
+	Transform iniTransform;	
 	
 	// Use this for initialization
 	void Start () {		
-		iniTarnsform = mainCamera.transform;		
+		iniTransform = mainCamera.transform;		
 
 	}
 	
@@ -38,7 +38,7 @@ public class Guzheng_Script : MonoBehaviour {
 		if( m_bPlay == true ) // If the camera has ended the transition from the rotation to the note pane
 		{
 			// Check the touch inputs
-			CheckTouchs();
+			CheckTouches();
 			return;
 		}
 				
@@ -114,8 +114,8 @@ public class Guzheng_Script : MonoBehaviour {
 			m_fAnim += Time.deltaTime * 0.02f;
 						
 			// Interpolate the transition between the rotation and note pane view
-			mainCamera.transform.rotation = Quaternion.Lerp(iniTarnsform.rotation, cameraAux.transform.rotation , m_fAnim); 
-			mainCamera.transform.position = Vector3.Lerp(iniTarnsform.position, cameraAux.transform.position, m_fAnim);
+			mainCamera.transform.rotation = Quaternion.Lerp(iniTransform.rotation, cameraAux.transform.rotation , m_fAnim); 
+			mainCamera.transform.position = Vector3.Lerp(iniTransform.position, cameraAux.transform.position, m_fAnim);
 
 			// If the transition has ended
 			if( mainCamera.transform.position == cameraAux.transform.position)
@@ -190,7 +190,7 @@ public class Guzheng_Script : MonoBehaviour {
 
 
 
-	private void CheckTouchs(){
+	private void CheckTouches(){
 		// Began plays the note outright. Moved plays it through the swipe rule in PlayNote.
 		foreach(Touch touch in Input.touches)
 		{
