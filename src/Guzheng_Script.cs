@@ -134,14 +134,14 @@ public class Guzheng_Script : MonoBehaviour {
 		// Play button
 		if( m_bStart == false ){ 
 			// Size
-			float posW = Screen.width * 0.2f;
-			float posH = Screen.width * 0.2f;
+			float sizeW = Screen.width * 0.2f;
+			float sizeH = Screen.width * 0.2f;
 			
 			// Position
-			float sizeW = 10;
-			float sizeH = 10;
+			float posX = 10;
+			float posY = 10;
 			
-			if (GUI.Button(new Rect(sizeW,sizeH,posW,posH), btnTexture_Play)) {
+			if (GUI.Button(new Rect(posX,posY,sizeW,sizeH), btnTexture_Play)) {
 				// Start rotation
 				m_bStart = true;
 				// If |y| was growing, spin backwards so the model reaches the zero pose sooner.
@@ -156,15 +156,15 @@ public class Guzheng_Script : MonoBehaviour {
 		if(m_bPlay == true){			
 			
 			// Size
-			float posW = Screen.width * 0.1f;
-			float posH = Screen.width * 0.1f;
+			float sizeW = Screen.width * 0.1f;
+			float sizeH = Screen.width * 0.1f;
 			
 			// Position
-			float sizeW = 10;
-			float sizeH = 10;
+			float posX = 10;
+			float posY = 10;
 			
 			// Draw exit button
-			if (GUI.Button(new Rect(sizeW,sizeH,posW,posH), btnTexture_Exit))
+			if (GUI.Button(new Rect(posX,posY,sizeW,sizeH), btnTexture_Exit))
 			{
 				// Start transition				
 				m_bExit = true;
