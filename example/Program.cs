@@ -30,7 +30,7 @@ public static class Program {
 		guzheng.btnTexture_Exit = new Texture { name = "Exit" };
 		cameraScript.audios = new AudioSource[10];
 		guzheng.animations = new Animation[10];
-		for (int i = 0; i < 10; i++) {
+		for (int i = 0; i < guzheng.animations.Length; i++) {
 			var cube = new GameObject(i + ". Cube");
 			cube.transform.position = new Vector3(i - 4.5f, 0, 0);
 			cube.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.2f, 6);
@@ -69,5 +69,5 @@ public static class Program {
 		return (MathF.Atan2(q.y, q.w) * 360 / MathF.PI + 360) % 360;
 	}
 
-	static string Playing(Playable[] playing) => string.Join(" ", Enumerable.Range(0, 10).Where(i => playing[i].isPlaying));
+	static string Playing(Playable[] playing) => string.Join(" ", Enumerable.Range(0, playing.Length).Where(i => playing[i].isPlaying));
 }

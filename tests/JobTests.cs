@@ -13,7 +13,7 @@ public class JobTests {
 	[Fact]
 	public void IdleSpinsWithPlayShown() {
 		Program.Run("wait 1");
-		Assert.Equal(50, Program.Yaw(), 1);
+		Assert.Equal(guzheng.m_Velocity, Program.Yaw(), 1);
 		Assert.Equal(new[] { "Play" }, GUI.drawn);
 	}
 
@@ -27,7 +27,7 @@ public class JobTests {
 		Assert.Empty(GUI.drawn);
 		float before = Program.Yaw();
 		Program.Run("wait 0.02"); // one frame
-		Assert.Equal(direction * 500 / 60f, Program.Yaw() - before, 2);
+		Assert.Equal(direction * guzheng.m_Velocity * 10 / 60f, Program.Yaw() - before, 2);
 		Program.Run("wait 1");
 		var rotation = guzheng.transform.rotation;
 		Assert.Equal((0f, 0f, 0f), (rotation.x, rotation.y, rotation.z));
@@ -79,7 +79,7 @@ public class JobTests {
 		Assert.Equal(new[] { "Play" }, GUI.drawn);
 		float before = Program.Yaw();
 		Program.Run("wait 1");
-		Assert.Equal(50, Program.Yaw() - before, 1);
+		Assert.Equal(guzheng.m_Velocity, Program.Yaw() - before, 1);
 		ToNotePane();
 		Assert.Equal(new[] { "Exit" }, GUI.drawn);
 		Assert.Equal(0, Program.Yaw());
