@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // One class: the engine's state is static, so the tests run one after another, each on a fresh scene
-public class JobTests {
+public class GuzhengTests {
 	Guzheng_Script guzheng = Program.BuildScene();
 	AudioSource Note(int i) => guzheng.cameraScript.audios[i];
 	void ToNotePane() { Program.Run("tap 50 550"); Program.Run("wait 10"); }
